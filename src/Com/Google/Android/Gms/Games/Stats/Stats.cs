@@ -1,0 +1,17 @@
+using Com.Google.Android.Gms.Common.Api;
+
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    public interface Stats
+    {
+        /// <summary>
+        /// Gives back a pending result that later carries the player stats.
+        /// </summary>
+        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+    }
+
+    public interface Stats_LoadPlayerStatsResult : Result
+    {
+        PlayerStats getPlayerStats();
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using System;
+using Random = UnityEngine.Random;
+
+namespace talretec
+{
+/// <summary>
+/// A singleton with no behaviour of its own; Reset, Start and Update are empty.
+/// </summary>
+public class Stick : Singleton<Stick>
+{
+
+    public void Reset()
+    {
+
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}
+}
