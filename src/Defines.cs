@@ -1,5 +1,4 @@
 using UnityEngine;
-using Obscode;
 
 /// <summary>
 /// Values follow declaration order from 0, so reordering changes stored or cast numbers.

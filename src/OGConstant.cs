@@ -75,6 +75,7 @@ public static class OGConstant {
     public const string ScreenResult = "Result";
 
     public const string SocialShareLink = "http://share.example/app";
+    public const string FacebookPageLink = "http://facebook.example/page";
     /// <summary>
     /// {0} takes the player's distance, filled in with string.Format.
     /// </summary>

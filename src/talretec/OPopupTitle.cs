@@ -102,22 +102,22 @@ namespace talretec {
 
             if (button.m_buttonId == "fb_button")
             {
-                ThunderSpiritUtils.Instance.OpenThunderSpiritFacebookPage();
+                NorvaZoUtils.Instance.OpenNorvaZoFacebookPage();
             }
 
             if (button.m_buttonId == "rate_button")
             {
-                ThunderSpiritUtils.Instance.Rate();
+                NorvaZoUtils.Instance.Rate();
             }
 
             if (button.m_buttonId == "share_button")
             {
-                ThunderSpiritUtils.Instance.Share();
+                NorvaZoUtils.Instance.Share();
             }
 
             if (button.m_buttonId == "gameCenter_button")
             {
-                ThunderSpiritUtils.Instance.ShowLeaderBoard();
+                NorvaZoUtils.Instance.ShowLeaderBoard();
             }
         }
 
@@ -131,7 +131,7 @@ namespace talretec {
         // Use this for initialization
         void Start()
         {
-            ThunderSpiritUtils.Instance.SocialLogin();
+            NorvaZoUtils.Instance.SocialLogin();
             toggleBgm.Toggle(Singleton<OGDatastore>.Instance.gameDb.ROUND9_BGM_TOGGLE);
             toggleSfx.Toggle(Singleton<OGDatastore>.Instance.gameDb.ROUND9_SFX_TOGGLE);
             // Unlike the pause menu's Start, this also applies the saved settings to the audio

@@ -145,8 +145,7 @@ namespace talretec
                 var tween17 = LeanTween.alpha(m_btnRetry.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
                 var tween18 = LeanTween.alpha(m_btnTool.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
 
-                // Buttons ignore input while they fly in. Only Home, RateUs and Share are turned
-                // back on below, so Retry and Tool keep enabled set to false here.
+                // Buttons ignore input while they fly in; all five are turned back on below.
                 m_btnHome.enabled = m_btnRateUs.enabled = m_btnShare.enabled = m_btnRetry.enabled = m_btnTool.enabled = false;
 
 
@@ -167,7 +166,7 @@ namespace talretec
                 tween5.setEase(LeanTweenType.easeInOutQuad);
                 tween6.setEase(LeanTweenType.easeInOutQuad);
 
-                m_btnHome.enabled = m_btnRateUs.enabled = m_btnShare.enabled = true;
+                m_btnHome.enabled = m_btnRateUs.enabled = m_btnShare.enabled = m_btnRetry.enabled = m_btnTool.enabled = true;
 
         
 
@@ -283,7 +282,7 @@ namespace talretec
 
                         // Track Last Score Update Analytics
                         OG.analyticsDb.gameAttributes.lastScore = (int)(distance*10.0f);
-                        OG.analyticsDb.gameAttributes.lastCharacterUsed = Singleton<OGDatastore>.Instance.gameDb.RALRANIA_GAME_LASTUSED;
+                        OG.analyticsDb.gameAttributes.lastCharacterUsed = Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_LASTUSED;
                         // Track New Score Reached Analytics
                         if (OG.analyticsDb.playerAttributes.highscore < OG.analyticsDb.gameAttributes.lastScore)
                         {

@@ -1,0 +1,56 @@
+using UnityEngine;
+using GooglePlayGames;
+
+namespace talretec
+{
+	/// <summary>
+	/// Social calls of the game: sign-in and the highscore leaderboard, sharing the last distance,
+	/// and the store and Facebook pages.
+	/// </summary>
+	public class NorvaZoUtils : Singleton<NorvaZoUtils>
+	{
+		public void SocialLogin()
+		{
+			PlayGamesPlatform.Instance.Authenticate(success => Debug.Log("NorvaZoUtils.SocialLogin() :: signed in = " + success));
+		}
+
+		public void ShowLeaderBoard()
+		{
+			if (PlayGamesPlatform.Instance.IsAuthenticated())
+			{
+				PlayGamesPlatform.Instance.ShowLeaderboardUI(GPGSIds.leaderboard_highscore);
+			}
+			else
+			{
+				SocialLogin();
+			}
+		}
+
+		public void ReportScoreImmediately(long score)
+		{
+			if (PlayGamesPlatform.Instance.IsAuthenticated())
+			{
+				PlayGamesPlatform.Instance.ReportScore(score, GPGSIds.leaderboard_highscore, success => { });
+			}
+		}
+
+		/// <summary>
+		/// Shares the last run's distance as the labels show it, e.g. "12.3m".
+		/// </summary>
+		public void Share()
+		{
+			string distance = Singleton<LevelManager>.Instance.m_nGameScore.ToString("F1") + "m";
+			ShareSheet.Share(string.Format(OGConstant.SocialShareMsg, distance), OGConstant.SocialShareLink);
+		}
+
+		public void Rate()
+		{
+			Application.OpenURL(OGConstant.GooglePlayLinkForAndroidDevice);
+		}
+
+		public void OpenNorvaZoFacebookPage()
+		{
+			Application.OpenURL(OGConstant.FacebookPageLink);
+		}
+	}
+}
