@@ -63,13 +63,13 @@ public static class SceneBuilder
         seat.m_goDottedLineRef = SpriteObject("DottedLine", root, 0, 0).transform;
         seat.m_labelCurrent = Hidden(Label("Current", result, 0, 1));
         seat.m_labelBest = Hidden(Label("Best", result, 0, 0));
-        seat.m_labelUnlockable = Hidden(Label("Unlockable", result, -5, -0.5f));
         seat.m_btnHome = Hidden(Button<OButton>("btn_home", result, 0, 0));
         seat.m_btnShare = Hidden(Button<OButton>("btn_share", result, 0, 0));
         seat.m_btnRateUs = Hidden(Button<OButton>("btn_rateus", result, 0, 0));
         seat.m_btnRetry = Hidden(Button<OButton>("btn_Retry", result, 0, 0));
         seat.m_btnTool = Hidden(Button<OButton>("btn_fb", result, 0, 0));
         seat.m_btnUnlockable = Hidden(Button<OButton>("btn_unlock", result, 0, 0));
+        seat.m_labelUnlockable = Label("Unlockable", seat.m_btnUnlockable.transform, 0, -1);
         seat.m_btnContinue = Hidden(Button<OButton>("btn_continue", result, 5, 1));
         seat.m_audioDots = Clip("dots");
         seat.m_audioUnlocked = Clip("unlocked");

@@ -230,7 +230,7 @@ public class JobTests : SceneTest
         Assert.Contains("[share] " + string.Format(OGConstant.SocialShareMsg, distance) + " " + OGConstant.SocialShareLink, printed);
         Assert.Contains("[open url] " + OGConstant.GooglePlayLinkForAndroidDevice, printed);
         Assert.Contains("[open url] " + OGConstant.FacebookPageLink, printed);
-        Assert.Single(OG.analyticsDb.uniqueEventIds.Split(',').Where(id => id == "<Rated Us_>"));
+        Assert.Single(OG.analyticsDb.uniqueEventIds.Split(','), id => id == "<Rated Us_>");
     }
 
     [Fact]
@@ -365,7 +365,7 @@ public class JobTests : SceneTest
         sample.OnSharedResult();
         sample.OnEnterHomeScreen();
         Assert.Contains("event=[ Character Unlocked ]", Printed());
-        Assert.Single(db.uniqueEventIds.Split(',').Where(id => id == "<Result Shared_>"));
+        Assert.Single(db.uniqueEventIds.Split(','), id => id == "<Result Shared_>");
     }
 
     [Fact]
