@@ -80,7 +80,7 @@ public static class Player
                 continue;
             }
             Console.WriteLine("> " + line);
-            int count = words.Length > 2 ? int.Parse(words[2]) : words.Length > 1 && int.TryParse(words[1], out int n) ? n : 0;
+            int.TryParse(words[words.Length - 1], out int count);
             switch (words[0])
             {
                 case "tap": Tap(words[1]); break;

@@ -28,7 +28,6 @@ namespace UnityEngine
         public Material material
         {
             get { return m_material ?? (m_material = new Material()); }
-            set { m_material = value; }
         }
 
         public Bounds bounds

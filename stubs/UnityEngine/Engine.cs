@@ -29,7 +29,8 @@ namespace UnityEngine
             Time.deltaTime = FrameSeconds * Time.timeScale;
             Time.time += Time.deltaTime;
 
-            List<MonoBehaviour> behaviours = Live<MonoBehaviour>();
+            List<Component> live = Live();
+            List<MonoBehaviour> behaviours = live.OfType<MonoBehaviour>().ToList();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.m_bStarted).ToList())
             {
                 if (behaviour.isActiveAndEnabled)
@@ -38,7 +39,7 @@ namespace UnityEngine
                     Send(behaviour, "Start");
                 }
             }
-            foreach (Rigidbody2D body in Live<Rigidbody2D>())
+            foreach (Rigidbody2D body in live.OfType<Rigidbody2D>())
             {
                 body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
             }
@@ -79,15 +80,16 @@ namespace UnityEngine
 
         public static void SendApplicationPause(bool pauseStatus)
         {
-            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>())
+            foreach (MonoBehaviour behaviour in Live().OfType<MonoBehaviour>())
             {
                 Send(behaviour, "OnApplicationPause", pauseStatus);
             }
         }
 
-        private static List<T> Live<T>()
+        /// <summary>The components of the active objects.</summary>
+        private static List<Component> Live()
         {
-            return s_gameObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.m_components).OfType<T>().ToList();
+            return s_gameObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.m_components).ToList();
         }
 
         private static void Call(List<MonoBehaviour> behaviours, string message)
