@@ -8,7 +8,6 @@ public class OGameMgr : Singleton<OGameMgr>
 {
     public OGameScene m_gameScene;
     public OPopupScene[] m_popups;
-    public bool m_isPaused;
 
     private OPopupScene m_popupShown;
 
@@ -44,7 +43,6 @@ public class OGameMgr : Singleton<OGameMgr>
     /// </summary>
     public void SetPaused(bool paused)
     {
-        m_isPaused = paused;
         m_gameScene.OnScenePause(paused);
     }
 

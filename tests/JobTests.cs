@@ -286,6 +286,7 @@ public class JobTests : SceneTest
     [Fact]
     public void TitleSocialButtons()
     {
+        Save(new GameDb { ROUND9_GAME_BEST_SCORE = 12.34f });
         Launch();
         Printed();
         Player.Tap("rate_button");
@@ -294,7 +295,7 @@ public class JobTests : SceneTest
         Player.Tap("gameCenter_button");
         string printed = Printed();
         Assert.Contains("[open url] " + OGConstant.GooglePlayLinkForAndroidDevice, printed);
-        Assert.Contains("[share] " + string.Format(OGConstant.SocialShareMsg, "0.0m"), printed);
+        Assert.Contains("[share] " + string.Format(OGConstant.SocialShareMsg, "12.3m"), printed);
         Assert.Contains("[open url] " + OGConstant.FacebookPageLink, printed);
         Assert.Contains("[leaderboard " + GPGSIds.leaderboard_highscore + "] best", printed);
     }

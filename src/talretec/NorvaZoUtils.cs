@@ -4,7 +4,7 @@ using GooglePlayGames;
 namespace talretec
 {
 	/// <summary>
-	/// Social calls of the game: sign-in and the highscore leaderboard, sharing the last distance,
+	/// Social calls of the game: sign-in and the highscore leaderboard, sharing the best distance,
 	/// and the store and Facebook pages.
 	/// </summary>
 	public class NorvaZoUtils : Singleton<NorvaZoUtils>
@@ -35,11 +35,11 @@ namespace talretec
 		}
 
 		/// <summary>
-		/// Shares the last run's distance as the labels show it, e.g. "12.3m".
+		/// Shares the best distance as the Best labels show it, e.g. "12.3m".
 		/// </summary>
 		public void Share()
 		{
-			string distance = Singleton<LevelManager>.Instance.m_nGameScore.ToString("F1") + "m";
+			string distance = Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_BEST_SCORE.ToString("F1") + "m";
 			ShareSheet.Share(string.Format(OGConstant.SocialShareMsg, distance), OGConstant.SocialShareLink);
 		}
 
