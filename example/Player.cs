@@ -23,10 +23,16 @@ public static class Player
         return Hold(id, 0);
     }
 
+    /// <summary>The active button with that id, or null.</summary>
+    public static OButton Button(string id)
+    {
+        return Object.FindObjectsOfType<OButton>().FirstOrDefault(b => b.m_buttonId == id);
+    }
+
     /// <summary>The finger stays on the button for the given frames, then lifts.</summary>
     public static bool Hold(string id, int frames)
     {
-        OButton button = Object.FindObjectsOfType<OButton>().FirstOrDefault(b => b.m_buttonId == id);
+        OButton button = Button(id);
         if (button == null)
         {
             Console.WriteLine("no active button " + id);

@@ -85,7 +85,7 @@ public abstract class SceneTest : IDisposable
     /// <summary>The active button with that id, or null.</summary>
     protected static OButton Button(string id)
     {
-        return Object.FindObjectsOfType<OButton>().FirstOrDefault(b => b.m_buttonId == id);
+        return Player.Button(id);
     }
 
     protected static string Popup()
