@@ -81,9 +81,17 @@ public class OGDatastore : Singleton<OGDatastore>, IOGDatastore
             string fileContent = File.ReadAllText(filepath);
             XmlSerializer serializer = new XmlSerializer(typeof(T));
             XmlReader reader = XmlReader.Create(new StringReader(fileContent));
-            // A malformed or incompatible file makes Deserialize throw here; nothing catches it,
-            // so the exception reaches the caller and nothing is cached.
-            retVal = serializer.Deserialize(reader);
+            // A malformed or incompatible file is logged and replaced by a fresh default model,
+            // which the next save writes over it.
+            try
+            {
+                retVal = serializer.Deserialize(reader);
+            }
+            catch (Exception exception)
+            {
+                Debug.LogError("OGDatastore.LoadModelFromDisk() :: Unable to deserialize model [ " + nameInUse + " ], error=" + exception.Message);
+                retVal = new T();
+            }
 
             if (this.enableLogging)
             {

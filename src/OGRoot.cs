@@ -23,13 +23,14 @@ public class OGRoot : Singleton<OGRoot>
 
         OG.db = Singleton<OGDatastore>.Instance.gameDb;
         // A stored version of 0 is raised by one per pass until it reaches the app version; any
-        // other lower version is raised to the app version plus one and the loop stops. For
-        // example, with an app version of 3, a stored 0 ends at 3 and a stored 2 ends at 4.
+        // other lower version is raised to the app version and the loop stops. For example, with
+        // an app version of 3, a stored 0 ends at 3 and so does a stored 2.
         while (OG.db.dbDsVersion < OGConstant.AppDsVersion)
         {
             if (OG.db.dbDsVersion != 0)
             {
                 OG.db.dbDsVersion = OGConstant.AppDsVersion;
+                continue;
             }
 
             OG.db.dbDsVersion++;

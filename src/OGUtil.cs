@@ -67,16 +67,16 @@ public static class OGUtil
         var fields = type.GetFields();
         foreach (var field in fields)
         {
-            // A null field or property value throws NullReferenceException; a property with index
-            // parameters throws as well.
-            retVal.Add(field.Name, field.GetValue(obj).ToString());
+            // A null field or property value becomes an empty string; a property with index
+            // parameters throws.
+            retVal.Add(field.Name, Convert.ToString(field.GetValue(obj)));
         }
 
         var props = type.GetProperties();
         foreach (var prop in props)
         {
             // Add throws if a property has the same name as a field already added.
-            retVal.Add(prop.Name, prop.GetValue(obj, null).ToString());
+            retVal.Add(prop.Name, Convert.ToString(prop.GetValue(obj, null)));
         }
 
         return retVal;

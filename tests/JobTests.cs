@@ -319,6 +319,10 @@ public class JobTests : SceneTest
         Assert.Equal("Unlocked", Label("IsUnlocked"));
         Assert.False(Object.FindObjectOfType<OPopupTitle>().toggleSfx.m_isToggled);
         Assert.Equal(1, OG.analyticsDb.playerAttributes.charactersUnlocked);
+
+        File.WriteAllText(Path.Combine(SaveFolder, "GameDb.xml"), "<GameDb>");
+        Relaunch();
+        Assert.Equal("Best: 0.0m", Label("Highscore"));
     }
 
     [Fact]
@@ -376,6 +380,7 @@ public class JobTests : SceneTest
         Assert.Equal("[ a ] = 1\n[ b ] = 2\n", OGUtil.ConvertDictionaryToString(new Dictionary<string, object> { { "a", 1 }, { "b", 2 } }));
         Assert.Contains("<ROUND9_GAME_LASTUSED>2</ROUND9_GAME_LASTUSED>", OGUtil.ConvertObjectToXmlString<GameDb>(new GameDb { ROUND9_GAME_LASTUSED = 2 }));
         Assert.Equal("3", OGUtil.ConvertObjectToDictionary(new AnalyticsDb.GameAttributes { lastScore = 3 })["lastScore"]);
+        Assert.Equal("", OGUtil.ConvertObjectToDictionary(new AnalyticsDb { uniqueEventIds = null })["uniqueEventIds"]);
 
         var me = new Dictionary<string, string> { { "a", "1" }, { "b", "1" } };
         Dictionary<string, string> merged = me.MergeDictionaries<Dictionary<string, string>, string, string>(null, new Dictionary<string, string> { { "b", "2" } }, new Dictionary<string, string> { { "b", "3" } });

@@ -51,8 +51,9 @@ namespace talretec
 
 		private void MakeNewSeed()
 		{
-			// Reseeds from the clock before every pick; Ticks is truncated to int.
-			Random.seed = (int)System.DateTime.Now.Ticks;
+			// Reseeds from the clock before every pick; Ticks is truncated to int. The spawn count
+			// is added so that picks made within one clock tick differ.
+			Random.seed = (int)System.DateTime.Now.Ticks + m_nSpawnCount;
 		}
 
 		public void Reset()

@@ -14,6 +14,7 @@ namespace talretec
             // other too.
             if (button.m_buttonId == "btn_home")
             {
+                Singleton<OGameMgr>.Instance.HidePopup();
                 Singleton<LevelManager>.Instance.m_labelScore.gameObject.SetActive(true);
                 OMainGameScene.Instance.Reset();
                 Singleton<CharacterController>.Instance.Reset();

@@ -86,7 +86,7 @@ namespace talretec
 
             // animate elements
             LTDescr tween1 = LeanTween.value(gameObject, Action_UpdateScore, 0, Singleton<LevelManager>.Instance.m_nGameScore, time);
-            LTDescr tween2 = LeanTween.moveLocal(m_goDottedLineRef.gameObject, new Vector2(m_goDottedLineRef.position.x, m_goDottedLineRef.position.y + 1.7f), time);
+            LTDescr tween2 = LeanTween.moveLocal(m_goDottedLineRef.gameObject, new Vector2(m_goDottedLineRef.localPosition.x, m_goDottedLineRef.localPosition.y + 1.7f), time);
             tween1.setEase(LeanTweenType.easeOutCubic);
             tween2.setEase(LeanTweenType.easeOutCubic);
 
@@ -145,7 +145,7 @@ namespace talretec
                 var tween17 = LeanTween.alpha(m_btnRetry.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
                 var tween18 = LeanTween.alpha(m_btnTool.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
 
-                // Buttons ignore input while they fly in; all five are turned back on below.
+                // All five are switched off here and back on below in the same pass.
                 m_btnHome.enabled = m_btnRateUs.enabled = m_btnShare.enabled = m_btnRetry.enabled = m_btnTool.enabled = false;
 
 
