@@ -85,29 +85,29 @@ namespace talretec
             }
 
             // animate elements
-            LTDescr tween1 = LeanTween.value(gameObject, Action_UpdateScore, 0, Singleton<LevelManager>.Instance.m_nGameScore, time);
-            LTDescr tween2 = LeanTween.moveLocal(m_goDottedLineRef.gameObject, new Vector2(m_goDottedLineRef.localPosition.x, m_goDottedLineRef.localPosition.y + 1.7f), time);
-            tween1.setEase(LeanTweenType.easeOutCubic);
-            tween2.setEase(LeanTweenType.easeOutCubic);
+            LTDescr tweenScore = LeanTween.value(gameObject, Action_UpdateScore, 0, Singleton<LevelManager>.Instance.m_nGameScore, time);
+            LTDescr tweenLineRise = LeanTween.moveLocal(m_goDottedLineRef.gameObject, new Vector2(m_goDottedLineRef.localPosition.x, m_goDottedLineRef.localPosition.y + 1.7f), time);
+            tweenScore.setEase(LeanTweenType.easeOutCubic);
+            tweenLineRise.setEase(LeanTweenType.easeOutCubic);
 
-            LTDescr tween16 = LeanTween.scale(m_goDottedLineRef.gameObject, new Vector2(0.25f, 0.25f), time);
+            LeanTween.scale(m_goDottedLineRef.gameObject, new Vector2(0.25f, 0.25f), time);
 
-            var m_dotParticles = Singleton<CharacterController>.Instance.m_dotParticles;
+            var dotParticles = Singleton<CharacterController>.Instance.m_dotParticles;
             {
                 // Particles restart 0.05 s after the tweens begin, then the full time is waited
                 // out.
                 yield return new WaitForSeconds(0.05f);
 
-                m_dotParticles.emissionRate = 3;
-                m_dotParticles.Clear();
-                m_dotParticles.Play();
+                dotParticles.emissionRate = 3;
+                dotParticles.Clear();
+                dotParticles.Play();
                 yield return new WaitForSeconds(time);
 
 
                 // The count-up and rise tweens are stopped once time has passed; the scale tween
                 // is not cancelled.
-                LeanTween.cancel(gameObject, tween1.id);
-                LeanTween.cancel(gameObject, tween2.id);
+                LeanTween.cancel(gameObject, tweenScore.id);
+                LeanTween.cancel(gameObject, tweenLineRise.id);
             }
 
 
@@ -116,12 +116,12 @@ namespace talretec
             {
                 // Every button starts from this one local point and slides out to its anchor
                 // transform.
-                Vector3 tempPostition = new Vector2(1.39f, 5.67f);
-                m_btnRateUs.transform.localPosition = tempPostition;
-                m_btnShare.transform.localPosition = tempPostition;
-                m_btnHome.transform.localPosition = tempPostition;
-                m_btnRetry.transform.localPosition = tempPostition;
-                m_btnTool.transform.localPosition = tempPostition;
+                Vector3 startPosition = new Vector2(1.39f, 5.67f);
+                m_btnRateUs.transform.localPosition = startPosition;
+                m_btnShare.transform.localPosition = startPosition;
+                m_btnHome.transform.localPosition = startPosition;
+                m_btnRetry.transform.localPosition = startPosition;
+                m_btnTool.transform.localPosition = startPosition;
 
                 
                 m_btnShare.gameObject.SetActive(true);
@@ -139,32 +139,32 @@ namespace talretec
                 m_btnTool.gameObject.GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 0);
 
 
-                var tween4 = LeanTween.alpha(m_btnHome.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
-                var tween5 = LeanTween.alpha(m_btnRateUs.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
-                var tween6 = LeanTween.alpha(m_btnShare.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
-                var tween17 = LeanTween.alpha(m_btnRetry.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
-                var tween18 = LeanTween.alpha(m_btnTool.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
+                var tweenHomeAlpha = LeanTween.alpha(m_btnHome.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
+                var tweenRateUsAlpha = LeanTween.alpha(m_btnRateUs.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
+                var tweenShareAlpha = LeanTween.alpha(m_btnShare.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
+                LeanTween.alpha(m_btnRetry.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
+                LeanTween.alpha(m_btnTool.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
 
                 // All five are switched off here and back on below in the same pass.
                 m_btnHome.enabled = m_btnRateUs.enabled = m_btnShare.enabled = m_btnRetry.enabled = m_btnTool.enabled = false;
 
 
-                var tweenA = LeanTween.moveLocal(m_btnShare.gameObject, m_tShare.localPosition, time2);
-                var tween8 = LeanTween.moveLocal(m_btnRateUs.gameObject, m_tRateus.localPosition, time2);
-                var tween9 = LeanTween.moveLocal(m_btnHome.gameObject, m_tHome.localPosition, time2);
-                var tween19 = LeanTween.moveLocal(m_btnRetry.gameObject, m_tretry.localPosition, time2);
+                var tweenShareMove = LeanTween.moveLocal(m_btnShare.gameObject, m_tShare.localPosition, time2);
+                var tweenRateUsMove = LeanTween.moveLocal(m_btnRateUs.gameObject, m_tRateus.localPosition, time2);
+                var tweenHomeMove = LeanTween.moveLocal(m_btnHome.gameObject, m_tHome.localPosition, time2);
+                LeanTween.moveLocal(m_btnRetry.gameObject, m_tretry.localPosition, time2);
 
 
-                var tween20 = LeanTween.moveLocal(m_btnTool.gameObject, m_tTool.localPosition, time2);
+                LeanTween.moveLocal(m_btnTool.gameObject, m_tTool.localPosition, time2);
 
 
 
-                tweenA.setEase(LeanTweenType.easeInOutQuad);
-                tween8.setEase(LeanTweenType.easeInOutQuad);
-                tween9.setEase(LeanTweenType.easeInOutQuad);
-                tween4.setEase(LeanTweenType.easeInOutQuad);
-                tween5.setEase(LeanTweenType.easeInOutQuad);
-                tween6.setEase(LeanTweenType.easeInOutQuad);
+                tweenShareMove.setEase(LeanTweenType.easeInOutQuad);
+                tweenRateUsMove.setEase(LeanTweenType.easeInOutQuad);
+                tweenHomeMove.setEase(LeanTweenType.easeInOutQuad);
+                tweenHomeAlpha.setEase(LeanTweenType.easeInOutQuad);
+                tweenRateUsAlpha.setEase(LeanTweenType.easeInOutQuad);
+                tweenShareAlpha.setEase(LeanTweenType.easeInOutQuad);
 
                 m_btnHome.enabled = m_btnRateUs.enabled = m_btnShare.enabled = m_btnRetry.enabled = m_btnTool.enabled = true;
 
@@ -179,10 +179,10 @@ namespace talretec
                 // The best label starts transparent but keeps its colour channels.
                 m_labelBest.gameObject.GetComponent<Renderer>().material.color = new Color(originalColor.r, originalColor.g, originalColor.b, 0);
 
-                var tween11 = LeanTween.alpha(m_labelBest.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
-                var tween12 = LeanTween.moveLocal(m_labelBest.gameObject, m_tBest.localPosition, time2);
-                tween11.setEase(LeanTweenType.easeInOutQuad);
-                tween12.setEase(LeanTweenType.easeInOutQuad);
+                var tweenBestAlpha = LeanTween.alpha(m_labelBest.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
+                var tweenBestMove = LeanTween.moveLocal(m_labelBest.gameObject, m_tBest.localPosition, time2);
+                tweenBestAlpha.setEase(LeanTweenType.easeInOutQuad);
+                tweenBestMove.setEase(LeanTweenType.easeInOutQuad);
 
                 // Range(0, 10) yields 0..9, and 6..9 hide Continue, so it is shown 6 times in 10.
                 if (Random.Range(0, 10) > 5)
@@ -203,8 +203,7 @@ namespace talretec
 
                     m_btnUnlockable.transform.localPosition = new Vector2(-1.84f, 4.03f);
                     m_btnUnlockable.gameObject.SetActive(true);
-                    CharacterShopItem itemUnlocked = null;
-                    itemUnlocked = Singleton<MileageSystemManager>.Instance.didUnlockSomething(Singleton<LevelManager>.Instance.m_nGameScore, m_btnUnlockable, m_labelUnlockable);
+                    CharacterShopItem itemUnlocked = Singleton<MileageSystemManager>.Instance.didUnlockSomething(Singleton<LevelManager>.Instance.m_nGameScore, m_btnUnlockable, m_labelUnlockable);
 
                     if (itemUnlocked == null)
                     {
@@ -218,23 +217,23 @@ namespace talretec
                         m_btnUnlockable.gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
                     }
 
-                    LTDescr tween14 = null;
+                    LTDescr tweenUnlockableAlpha = null;
                     if (itemUnlocked != null)
                     {
-                        tween14 = LeanTween.alpha(m_btnUnlockable.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
+                        tweenUnlockableAlpha = LeanTween.alpha(m_btnUnlockable.gameObject, 1, time2).setEase(LeanTweenType.easeInOutQuad);
                     }
                     else
                     {
-                        tween14 = LeanTween.alpha(m_btnUnlockable.gameObject, 0.4f, time2).setEase(LeanTweenType.easeInOutQuad);
+                        tweenUnlockableAlpha = LeanTween.alpha(m_btnUnlockable.gameObject, 0.4f, time2).setEase(LeanTweenType.easeInOutQuad);
                     }
-                    LTDescr tween15 = LeanTween.moveLocal(m_btnUnlockable.gameObject, m_tUnlockable.localPosition, time2);
+                    LTDescr tweenUnlockableMove = LeanTween.moveLocal(m_btnUnlockable.gameObject, m_tUnlockable.localPosition, time2);
                     if (itemUnlocked != null)
                     {
                         Singleton<OAudioMgr>.Instance.PlaySFX(m_audioUnlocked, false);
                         Singleton<OAudioMgr>.Instance.SetVolume(m_audioUnlocked, 1.5f);
                     }
-                    tween14.setEase(LeanTweenType.easeInOutQuad);
-                    tween15.setEase(LeanTweenType.easeInOutQuad);
+                    tweenUnlockableAlpha.setEase(LeanTweenType.easeInOutQuad);
+                    tweenUnlockableMove.setEase(LeanTweenType.easeInOutQuad);
                     // Only this branch waits time2 before the coroutine ends.
                     yield return new WaitForSeconds(time2);
                 }
@@ -309,7 +308,7 @@ namespace talretec
 
                         // The line anchors 0.75 below the first contact point; contacts must hold
                         // at least one entry.
-                        m_goDottedLineRef.position = new Vector2(other.contacts[0].point.x, other.contacts[0].point.y + (-0.75f));
+                        m_goDottedLineRef.position = new Vector2(other.contacts[0].point.x, other.contacts[0].point.y - 0.75f);
                         // time drives the count-up and the line rise; time2 drives each
                         // result-screen fade and slide.
                         float time = 1.3f;
