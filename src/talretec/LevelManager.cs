@@ -1,5 +1,4 @@
 using UnityEngine;
-using talretec;
 
 namespace talretec 
 {
@@ -120,7 +119,7 @@ namespace talretec
 				Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_BEST_SCORE = score;
 				highScore = score;
 			}
-			m_labelHighscore.UpdateLabel((highScore).ToString("F1"));
+			m_labelHighscore.UpdateLabel(highScore.ToString("F1"));
 			m_gameoverLabelHighScore.UpdateLabel("Best: " + highScore.ToString("F1")+ "m");
 			m_labelScore.UpdateLabel(score.ToString("F1")+"m");
 			m_gameoverLabelScore.UpdateLabel(score.ToString("F1")+"m");
@@ -132,7 +131,6 @@ namespace talretec
 
 		public void Spawn()
 		{
-			R9_Chunk cc = m_chunkLastSpawned;
 			float bestScore = Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_BEST_SCORE;
 			// Once the planned slots run out, any chunk from DIFF_DOWN_1 to DIFF_FLAT_3 may
 			// appear, and the count stops rising.
@@ -175,10 +173,9 @@ namespace talretec
 		public void SpawnDiff(ChunkDifficulties start, ChunkDifficulties end)
 		{
 			MakeNewSeed();
-			int randInt = 0;
 			// The int Range upper bound is exclusive, hence +1 so end is included. For example,
 			// DOWN_1..DOWN_3 yields 1, 2 or 3.
-			randInt = Random.Range((int)start,(int)end+1);
+			int randInt = Random.Range((int)start,(int)end+1);
 			
 			// The first chunk after Reset is always the start piece at the origin, whatever range
 			// was asked for.
@@ -188,11 +185,11 @@ namespace talretec
 			}
 			else 
 			{
-				R9_Chunk cc = Singleton<OObjectMgr>.Instance.Spawn2D(m_sFolderName + m_goChunks[randInt].name, m_chunkLastSpawned.GetNextPosition()).GetComponent<R9_Chunk>();
+				R9_Chunk chunk = Singleton<OObjectMgr>.Instance.Spawn2D(m_sFolderName + m_goChunks[randInt].name, m_chunkLastSpawned.GetNextPosition()).GetComponent<R9_Chunk>();
 				// Position is replaced by the previous chunk's exit matching this chunk's m_deg,
 				// so m_tNext needs an entry for every m_deg value.
-				cc.gameObject.transform.position = m_chunkLastSpawned.m_tNext[(int)cc.m_deg].position;
-				m_chunkLastSpawned = cc;
+				chunk.gameObject.transform.position = m_chunkLastSpawned.m_tNext[(int)chunk.m_deg].position;
+				m_chunkLastSpawned = chunk;
 				m_chunkLastSpawned.SetScore(m_nSpawnCount);
 
 			}

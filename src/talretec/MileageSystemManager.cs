@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using talretec;
 
 namespace talretec 
 {
@@ -62,7 +61,7 @@ namespace talretec
 			return false;
 		}
 
-		public bool CanUnlockNext(int current, float m_fScore)
+		public bool CanUnlockNext(int current, float score)
 		{
 			// The clamp keeps next at most Length, so past the last item this returns false
 			// instead of indexing out of range.
@@ -71,7 +70,7 @@ namespace talretec
 			{
 				return false;
 			}
-			return (m_shopItem[next].m_fMileageRequired <= m_fScore);
+			return (m_shopItem[next].m_fMileageRequired <= score);
 		}
 
 		/// <summary>
@@ -92,9 +91,8 @@ namespace talretec
 						m_shopItem[i].m_bIsLocked = false;
 						
 						//tracking
-						int unlockedCharacterIndex = i;
 						Dictionary<string, string> data = new Dictionary<string, string>{
-							{"unlockedCharacterIndex", System.Convert.ToString(unlockedCharacterIndex)}
+							{"unlockedCharacterIndex", System.Convert.ToString(i)}
 						};
 						OG.analyticsDb.playerAttributes.charactersUnlocked++;
 						Singleton<OGAnalytics>.Instance.TagEvent("Character Unlocked", data,true);
@@ -107,7 +105,7 @@ namespace talretec
 						m_nLastIndexUnlocked = i;
 						unlockButton.GetComponent<SpriteRenderer>().sprite = m_shopItem[i].m_sprPreview;
 						m_nCharIndex = i;
-						Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_LASTUSED = (m_nCharIndex);
+						Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_LASTUSED = m_nCharIndex;
 						Debug.Log("i: "+i+" canunlock: "+ CanUnlockAnything());
 						// Keeps unlocking in the same pass while the following item is also
 						// reachable; otherwise it returns the item just unlocked.
@@ -179,14 +177,12 @@ namespace talretec
 			if (getCurrent().m_bIsLocked)
 			{
 				// A locked rider gets a disabled play button dimmed to 30% alpha.
-				Color lol = new Color(0,0,0,0.3f);
-				m_btnPlay.gameObject.GetComponent<SpriteRenderer>().color = lol;
+				m_btnPlay.gameObject.GetComponent<SpriteRenderer>().color = new Color(0,0,0,0.3f);
 
 			}
 			else
 			{
-				Color lol = new Color(0,0,0,1);
-				m_btnPlay.gameObject.GetComponent<SpriteRenderer>().color = lol;
+				m_btnPlay.gameObject.GetComponent<SpriteRenderer>().color = new Color(0,0,0,1);
 				
 			}
 		}
@@ -198,14 +194,12 @@ namespace talretec
 			m_btnPlay.Disable(getCurrent().m_bIsLocked);
 			if (getCurrent().m_bIsLocked)
 			{
-				Color lol = new Color(0,0,0,0.3f);
-				m_btnPlay.gameObject.GetComponent<SpriteRenderer>().color = lol;
+				m_btnPlay.gameObject.GetComponent<SpriteRenderer>().color = new Color(0,0,0,0.3f);
 				
 			}
 			else
 			{
-				Color lol = new Color(0,0,0,1);
-				m_btnPlay.gameObject.GetComponent<SpriteRenderer>().color = lol;
+				m_btnPlay.gameObject.GetComponent<SpriteRenderer>().color = new Color(0,0,0,1);
 				
 			}
 		}
@@ -252,14 +246,14 @@ namespace talretec
 		}
 		private void SaveShop()
 		{
-			string toLoad = string.Empty;
+			string toSave = string.Empty;
 			for (int i = 0; i < m_shopItem.Length; i++)
 			{
-				toLoad += string.Empty + i + "_" + m_shopItem[i].m_bIsLocked + " ";
+				toSave += string.Empty + i + "_" + m_shopItem[i].m_bIsLocked + " ";
 			}
-			Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_UNLOCKABLES = toLoad;
-			Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_LASTUSED = (m_nCharIndex);
-			Debug.Log(toLoad);
+			Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_UNLOCKABLES = toSave;
+			Singleton<OGDatastore>.Instance.gameDb.ROUND9_GAME_LASTUSED = m_nCharIndex;
+			Debug.Log(toSave);
 		}
 
 		public void SetupCharPlayer()
@@ -282,21 +276,21 @@ namespace talretec
 			
 			if (curr.m_bIsLocked)
 			{
-				Color aMaster = new Color(0,0,0,0.3f);
-				m_spriteCharBody.color = aMaster;
-				m_spriteCharSeat.color = aMaster;
-				m_spriteCharWheel.color = aMaster;
-				m_spritePedal1.color = aMaster;
-				m_spritePedal2.color = aMaster;
+				Color color = new Color(0,0,0,0.3f);
+				m_spriteCharBody.color = color;
+				m_spriteCharSeat.color = color;
+				m_spriteCharWheel.color = color;
+				m_spritePedal1.color = color;
+				m_spritePedal2.color = color;
 			}
 			else
 			{
-				Color aMaster = Color.white;
-				m_spriteCharBody.color = aMaster;
-				m_spriteCharSeat.color = aMaster;
-				m_spriteCharWheel.color = aMaster;
-				m_spritePedal1.color = aMaster;
-				m_spritePedal2.color = aMaster;
+				Color color = Color.white;
+				m_spriteCharBody.color = color;
+				m_spriteCharSeat.color = color;
+				m_spriteCharWheel.color = color;
+				m_spritePedal1.color = color;
+				m_spritePedal2.color = color;
 			}
 			// Colliders are rebuilt so their shapes follow the new sprites. Destroy takes effect
 			// at frame end, so old and new colliders briefly coexist.
