@@ -18,7 +18,7 @@ public class OGAnalytics : Singleton<OGAnalytics>, IOGAnalytics {
     private const string EventAppTime = "Minutes Spent";
 
     private void Awake() {
-        this.db = (Singleton<OGDatastore>.Instance.GetModel<AnalyticsDb>() as AnalyticsDb);
+        this.db = Singleton<OGDatastore>.Instance.GetModel<AnalyticsDb>() as AnalyticsDb;
 
         // Both sides are truncated to UTC dates, so a launch just after midnight counts as a full
         // day: first active 23:59 on day 1, now 00:01 on day 2 gives 1.

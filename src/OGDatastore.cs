@@ -282,8 +282,7 @@ public class OGDatastore : Singleton<OGDatastore>, IOGDatastore
     {
         get
         {
-            GameDb retVal = this.GetModel<GameDb>() as GameDb;
-            return retVal;
+            return this.GetModel<GameDb>() as GameDb;
         }
     }
 }

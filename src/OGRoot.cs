@@ -46,7 +46,7 @@ public class OGRoot : Singleton<OGRoot>
         OGAnalytics.Instance.TagScreen("Home");
 
         // Device configuration
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = OGConstant.GameFps;
     }
 
     public void HomeScreen_OnEnter()

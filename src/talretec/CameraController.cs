@@ -38,12 +38,12 @@ namespace talretec
 		IEnumerator EnumFollowSeat(Transform seat, float time)
 		{
 			// Tween sets y to 0, not the seat's y.
-			var tween1 = LeanTween.move(gameObject, new Vector2(seat.position.x, 0), time);
+			var tween = LeanTween.move(gameObject, new Vector2(seat.position.x, 0), time);
 			yield return new WaitForSeconds(time);
 			// Reset runs after the full time, and is done before cancel so following resumes even
 			// if the tween already finished.
 			CameraController.Instance.Reset();
-			LeanTween.cancel(this.gameObject, tween1.id, false);
+			LeanTween.cancel(this.gameObject, tween.id, false);
 
 		}
 

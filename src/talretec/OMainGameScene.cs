@@ -276,12 +276,12 @@ namespace talretec
 			if (Singleton<OInputMgr>.Instance.isTouchDown())
 			{
 				// A new touch sets both the last and relative positions to the touch point.
-				m_vLastTouchPosition = m_vRelativeTouchPosition =(Vector2)Singleton<OInputMgr>.Instance.getTouchDownPos();
+				m_vLastTouchPosition = m_vRelativeTouchPosition = Singleton<OInputMgr>.Instance.getTouchDownPos();
 			}
 			else if (!Singleton<OInputMgr>.Instance.isTouchUp())
 			{
 				
-				Vector2 vTouchPosition = (Vector2)Singleton<OInputMgr>.Instance.getTouchDownPos();
+				Vector2 vTouchPosition = Singleton<OInputMgr>.Instance.getTouchDownPos();
 				
 				
 				Singleton<CharacterController>.Instance.UpdatePositionOnSwipe(vTouchPosition); 
