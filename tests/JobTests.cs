@@ -41,11 +41,11 @@ public class JobTests : SceneTest
     public void BrowsingRidersShowsTheLockAndDisablesPlayForALockedOne()
     {
         Launch();
-        Assert.Null(Button("btn-left"));
+        Assert.Null(Player.Button("btn-left"));
 
         Player.Tap("btn-right");
         Assert.Equal("1m to unlock", Label("IsUnlocked"));
-        OButton play = Button("btn_Start");
+        OButton play = Player.Button("btn_Start");
         Assert.True(play.isDisabled);
         Assert.Equal(0.3f, play.GetComponent<SpriteRenderer>().color.a);
         Player.Tap("btn_Start");
@@ -53,14 +53,14 @@ public class JobTests : SceneTest
 
         Player.Tap("btn-right");
         Assert.Equal("5m to unlock", Label("IsUnlocked"));
-        Assert.Null(Button("btn-right"));
+        Assert.Null(Player.Button("btn-right"));
 
         Player.Tap("btn-left");
         Player.Tap("btn-left");
         Assert.Equal("Unlocked", Label("IsUnlocked"));
         Assert.False(play.isDisabled);
         Assert.Equal(1f, play.GetComponent<SpriteRenderer>().color.a);
-        Assert.Null(Button("btn-left"));
+        Assert.Null(Player.Button("btn-left"));
     }
 
     [Fact]
@@ -150,9 +150,9 @@ public class JobTests : SceneTest
         Assert.Contains("<playTime>" + XmlConvert.ToString(OG.db.playTime) + "<", File.ReadAllText(Path.Combine(SaveFolder, "GameDb.xml")));
         foreach (string id in new[] { "btn_home", "btn_share", "btn_rateus", "btn_Retry", "btn_fb", "btn_unlock" })
         {
-            Assert.True(Button(id).enabled && !Button(id).isDisabled, id);
+            Assert.True(Player.Button(id).enabled && !Player.Button(id).isDisabled, id);
         }
-        Assert.Equal(1f, Button("btn_Retry").GetComponent<SpriteRenderer>().color.a);
+        Assert.Equal(1f, Player.Button("btn_Retry").GetComponent<SpriteRenderer>().color.a);
 
         Assert.Equal("Unlocked!", Label("Unlockable"));
         Assert.StartsWith("0_False 1_False 2_True", OG.db.ROUND9_GAME_UNLOCKABLES);
@@ -170,7 +170,7 @@ public class JobTests : SceneTest
         Player.Tap("btn_unlock");
         Assert.Equal(1, Singleton<MileageSystemManager>.Instance.m_nCharIndex);
         Assert.False(rider.IsGameOver);
-        Assert.Null(Button("btn_unlock"));
+        Assert.Null(Player.Button("btn_unlock"));
 
         Player.Hold("btnTab_Right", 30);
         Player.Crash();
@@ -178,7 +178,7 @@ public class JobTests : SceneTest
         Player.Tap("btn_Retry");
         Assert.False(rider.IsGameOver || rider.m_seat.m_bGameOverPlaying);
         Assert.Equal("0.0m", Label("Score"));
-        Assert.Null(Button("btn_Retry"));
+        Assert.Null(Player.Button("btn_Retry"));
         Assert.Equal(0f, rider.transform.position.x);
         Assert.Equal(1, OG.analyticsDb.playerAttributes.retries);
 
@@ -208,7 +208,7 @@ public class JobTests : SceneTest
             Assert.Equal(adReady, Printed().Contains("[ad] video"));
             Assert.False(rider.IsGameOver || rider.m_seat.m_bGameOverPlaying);
             Assert.Equal(x, rider.transform.position.x);
-            Assert.Null(Button("btn_Retry"));
+            Assert.Null(Player.Button("btn_Retry"));
             Player.Hold("btnTab_Right", 30);
             Assert.True(rider.transform.position.x > x);
         }
@@ -243,7 +243,7 @@ public class JobTests : SceneTest
         Player.Tap("btn_pause");
         Assert.Equal("OPopupPauseMenu", Popup());
         Assert.Equal(0f, Time.timeScale);
-        Assert.Null(Button("btn_pause"));
+        Assert.Null(Player.Button("btn_pause"));
         Player.Back();
         Assert.Null(Popup());
         Assert.Equal(1f, Time.timeScale);
@@ -273,14 +273,14 @@ public class JobTests : SceneTest
         Launch();
         Player.Tap("btn_info");
         Assert.Equal("OPopupAbout", Popup());
-        Assert.Null(Button("btn_Start"));
+        Assert.Null(Player.Button("btn_Start"));
         Player.Tap("btn_home");
         Assert.Equal("OPopupTitle", Popup());
 
         Player.Tap("btn_info");
         Player.Back();
         Assert.Equal("OPopupTitle", Popup());
-        Assert.NotNull(Button("btn_Start"));
+        Assert.NotNull(Player.Button("btn_Start"));
     }
 
     [Fact]

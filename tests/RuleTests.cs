@@ -17,7 +17,7 @@ public class RuleTests : SceneTest
 
         RideAndCrash(20);
         Assert.Equal("1m to unlock", Label("Unlockable"));
-        Assert.True(Button("btn_unlock").isDisabled);
+        Assert.True(Player.Button("btn_unlock").isDisabled);
 
         Player.Tap("btn_Retry");
         shop.m_shopItem[1].m_fMileageRequired = 0.1f;
@@ -41,7 +41,7 @@ public class RuleTests : SceneTest
         Player.Tap("btn_Retry");
         Player.Crash();
         Player.Frames(150);
-        Assert.Null(Button("btn_unlock"));
+        Assert.Null(Player.Button("btn_unlock"));
     }
 
     [Fact]

@@ -82,12 +82,6 @@ public abstract class SceneTest : IDisposable
         return Object.FindObjectsOfType<OLabel>().Single(l => l.name == name).m_sText;
     }
 
-    /// <summary>The active button with that id, or null.</summary>
-    protected static OButton Button(string id)
-    {
-        return Player.Button(id);
-    }
-
     protected static string Popup()
     {
         return Singleton<OGameMgr>.Instance.IsPopupVisible() ? Singleton<OGameMgr>.Instance.m_popups.Single(p => p.gameObject.activeSelf).name : null;
